@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public enum LEVEL {
+    LEVEL1, LEVEL2, LEVEL3, LEVEL4, LEVEL5, LEVEL6, LEVEL_EX,
+}
+
 [System.Serializable]
 public class LEVEL_DATA {
     /// <summary>
