@@ -31,9 +31,9 @@ public class LifeScript : MonoBehaviour {
 
     protected void DecreaseLife() {
         deadLimit_--;
-        // Any life at or below increaseRate_ counts as dead and becomes 0, so that PlayerChange
-        // never receives index -1.
-        if (deadLimit_ <= increaseRate_) {
+        // Any life under one whole point, or at or below increaseRate_, counts as dead and becomes
+        // 0, so that PlayerChange never receives index -1.
+        if (deadLimit_ < 1 || deadLimit_ <= increaseRate_) {
             deadLimit_ = 0;
             return;
         }
@@ -44,10 +44,9 @@ public class LifeScript : MonoBehaviour {
     protected void IncreaseLife() {
         deadLimit_ += increaseRate_;
 
-        // Life is capped at its starting value; when capped, the particle stays the same.
+        // Life is capped at its starting value; the particle follows the capped value.
         if(m_startDeadLimit < deadLimit_) {
             deadLimit_ = m_startDeadLimit;
-            return;
         }
 
         PlayerChange();
