@@ -232,15 +232,14 @@ public class GameTests {
         Assert.False(scene.avatar.IsBurst);
         HitAndCool(ITEM.ENEMY);
         Assert.True(scene.avatar.IsBurst);
+    }
 
-        // With a rate of 0.3, a hit from 1.6 leaves 0.6: under one whole point, so dead too.
-        var other = new Scene();
-        typeof(LifeScript).GetField("increaseRate_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(other.avatar, 0.3f);
-        foreach (ITEM type in new[] { ITEM.ENEMY, ITEM.ALLY, ITEM.ALLY, ITEM.ENEMY, ITEM.ENEMY }) {
-            other.Hit(type);
-            other.Run(2);
-        }
-        Assert.True(other.avatar.IsBurst);
+    [Fact]
+    public void LifeUnderOneWholePointIsDeadWhateverTheIncreaseRate() {
+        // With a rate of 0.3, a hit from 1.6 leaves 0.6.
+        typeof(LifeScript).GetField("increaseRate_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(scene.avatar, 0.3f);
+        foreach (ITEM type in new[] { ITEM.ENEMY, ITEM.ALLY, ITEM.ALLY, ITEM.ENEMY, ITEM.ENEMY }) HitAndCool(type);
+        Assert.True(scene.avatar.IsBurst);
     }
 
     [Fact]
