@@ -12,7 +12,7 @@ public class InputScript : MonoBehaviour {
     }
 
     public void WebEditerControll() {
-        inputDirX_ = new Vector3(Input.GetAxis("Horizontal"), 0, 0).x;
+        inputDirX_ = Input.GetAxis("Horizontal");
     }
 
     public void PhoneControll() {
