@@ -12,15 +12,15 @@ public class PipeItemPool : Singleton<PipeItemPool> {
     PipeItem[] m_largeItems;
     GameObject[] m_rings;
 
-    public void Pool(int itemCount_, GameObject ally, GameObject enemy, GameObject ring,PipeItem largeItem) {
+    public void Pool(int itemCount, GameObject ally, GameObject enemy, GameObject ring,PipeItem largeItem) {
         // The first half of particles_ holds ally items and the second half enemy items; with 100
         // that is 50 each.
-        particles_ = new GameObject[itemCount_];
-        m_largeItems = new PipeItem[itemCount_ / 2];
-        m_rings = new GameObject[itemCount_ / 2];
+        particles_ = new GameObject[itemCount];
+        m_largeItems = new PipeItem[itemCount / 2];
+        m_rings = new GameObject[itemCount / 2];
 
-        for (int i = 0; i < itemCount_; i++) {
-            if(i < itemCount_/ 2) {
+        for (int i = 0; i < itemCount; i++) {
+            if(i < itemCount/ 2) {
                 particles_[i] = Instantiate(ally, transform);
                 m_largeItems[i] = Instantiate(largeItem, transform);
                 m_rings[i] = Instantiate(ring, transform);
