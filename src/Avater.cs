@@ -126,8 +126,8 @@ public class Avater : LifeScript {
 
         if (deadJudge) {
             if (!IsBurst) {
-                // The effect is parented to the avatar's parent, not to the avatar, so it keeps
-                // showing while the avatar's children are hidden.
+                // The effect is parented to the avatar itself, after the three parts that the burst
+                // hides, so it keeps showing when they are hidden.
                 Instantiate(m_enemyCollisionEffect, transform.GetChild(0).position, transform.GetChild(0).rotation, transform.GetChild(0).parent);
             }
             sound_.SoundPlay(2);

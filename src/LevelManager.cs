@@ -60,8 +60,8 @@ public class LevelManager : MonoBehaviour {
     }
 
     void Awake() {
-        // The caps behind the speed steps are counted in frames, so a fixed frame rate keeps their
-        // timing steady.
+        // The background fades step once every few frames, so a fixed frame rate keeps their
+        // length steady.
         Application.targetFrameRate = 60;
 
         //PipeItemPoolの初期化
