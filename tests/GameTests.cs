@@ -37,7 +37,7 @@ public class GameTests {
         Input.touches.Add(new Touch { phase = phase, position = new Vector2(x, 0f), deltaPosition = new Vector2(dx, 0f) });
     }
 
-    // The twelve jobs -------------------------------------------------------------------
+    // One test for each thing the game does ---------------------------------------------
 
     [Fact]
     public void KeysAndSwipesTurnTheAvatarFasterAsItAccelerates() {
@@ -188,7 +188,7 @@ public class GameTests {
         Assert.Equal(0f, scene.black.color.a);
     }
 
-    // The rules the jobs rest on --------------------------------------------------------
+    // The rules beneath them ------------------------------------------------------------
 
     [Fact]
     public void VelocityZeroBringsTheSpeedToZeroWhateverIsQueued() {
