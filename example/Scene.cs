@@ -110,7 +110,7 @@ public class Scene {
     }
 
     // What the Inspector does: fills serialized fields by name, given as name and value in turn.
-    static T Set<T>(T target, params object[] fields) {
+    public static T Set<T>(T target, params object[] fields) {
         for (int i = 0; i < fields.Length; i += 2) {
             FieldInfo field = null;
             for (Type type = target.GetType(); field == null; type = type.BaseType) {

@@ -237,7 +237,7 @@ public class GameTests {
     [Fact]
     public void LifeUnderOneWholePointIsDeadWhateverTheIncreaseRate() {
         // With a rate of 0.3, a hit from 1.6 leaves 0.6.
-        typeof(LifeScript).GetField("increaseRate_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(scene.avatar, 0.3f);
+        Scene.Set(scene.avatar, "increaseRate_", 0.3f);
         foreach (ITEM type in new[] { ITEM.ENEMY, ITEM.ALLY, ITEM.ALLY, ITEM.ENEMY, ITEM.ENEMY }) HitAndCool(type);
         Assert.True(scene.avatar.IsBurst);
     }
