@@ -28,12 +28,10 @@ namespace UnityEngine {
     public struct Vector3 {
         public float x, y, z;
 
-        public Vector3(float x, float y) : this(x, y, 0f) { }
-
-        public Vector3(float x, float y, float z) {
+        public Vector3(float x, float y) {
             this.x = x;
             this.y = y;
-            this.z = z;
+            z = 0f;
         }
 
         public static implicit operator Vector3(Vector2 v) {
@@ -42,7 +40,7 @@ namespace UnityEngine {
 
         public static Vector3 Normalize(Vector3 v) {
             float length = MathF.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
-            return length > 1e-5f ? new Vector3(v.x / length, v.y / length, v.z / length) : new Vector3();
+            return length > 1e-5f ? new Vector3 { x = v.x / length, y = v.y / length, z = v.z / length } : new Vector3();
         }
     }
 
